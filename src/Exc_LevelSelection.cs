@@ -26,9 +26,9 @@ public class Exc_LevelSelection : MonoBehaviour {
 		}
 
 		// Saved values above totalLevels are capped; negative ones leave unlockedLevels at 0.
-		if (PlayerPrefs.GetInt ("unlockedLevels") <= totalLevels) {             //Checks if saved unlocked levels are not more than total levels
-			if (unlockedLevels <= PlayerPrefs.GetInt ("unlockedLevels")) {      //checks if unlocked levels are less than or equal to saved unlocked levels
-				unlockedLevels = PlayerPrefs.GetInt ("unlockedLevels");         //updates unlocked levels 
+		if (PlayerPrefs.GetInt ("opens") <= totalLevels) {                      //Checks if saved unlocked levels are not more than total levels
+			if (unlockedLevels <= PlayerPrefs.GetInt ("opens")) {               //checks if unlocked levels are less than or equal to saved unlocked levels
+				unlockedLevels = PlayerPrefs.GetInt ("opens");                  //updates unlocked levels 
 			}
 		
 		}
@@ -58,7 +58,7 @@ public class Exc_LevelSelection : MonoBehaviour {
 
 		// Below 4, the chosen number is stored and the next scene in build order loads; otherwise
 		// scene a loads directly.
-		if (JoystickEvent.levelCount < 4) {
+		if (a < 4) {
 			JoystickEvent.levelCount = a;
 			Application.LoadLevel (Application.loadedLevel + 1);
 		} else {

@@ -87,7 +87,7 @@ public class GamePlayScript : MonoBehaviour {
 		
 
 			//level increase
-			if (Application.loadedLevel <= PlayerPrefs.GetInt ("opens")) {
+			if (Application.loadedLevel >= PlayerPrefs.GetInt ("opens")) {
 	
 				// "opens" is capped at 10: a stored value of 11 or more is written back as 10. It
 				// only ever rises to the index of the level just cleared.

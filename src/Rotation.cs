@@ -211,9 +211,7 @@ public class Rotation : MonoBehaviour {
 	
 	void OnDrag(Vector2 touch)
 	{
-		// This measures p1, the previous point, against the wheel centre, so the angle change lags
-		// one event behind the drag.
-		angle2 = GetAngleOfLineBetweenTwoPoints (new Vector2 (steeringRect.x + steeringRect.width / 2, Screen.height-steeringRect.y- steeringRect.height/2), p1);
+		angle2 = GetAngleOfLineBetweenTwoPoints (new Vector2 (steeringRect.x + steeringRect.width / 2, Screen.height-steeringRect.y- steeringRect.height/2), touch);
 		
 		
 		if( total > 270)
