@@ -141,7 +141,7 @@ namespace UnityEngine {
 		// Reads Resources/<path>.png beside the program; the texture's size comes from the PNG header.
 		public static Object Load(string path, Type systemTypeInstance) {
 			byte[] png = File.ReadAllBytes(Path.Combine(AppContext.BaseDirectory, "Resources", path + ".png"));
-			return new Texture2D { name = path, width = BinaryPrimitives.ReadInt32BigEndian(png.AsSpan(16)), height = BinaryPrimitives.ReadInt32BigEndian(png.AsSpan(20)) };
+			return new Texture2D { width = BinaryPrimitives.ReadInt32BigEndian(png.AsSpan(16)), height = BinaryPrimitives.ReadInt32BigEndian(png.AsSpan(20)) };
 		}
 	}
 
