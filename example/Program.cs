@@ -56,7 +56,10 @@ public static class Host {
 			Input.mouseButton = w[1] != "up";
 			break;
 		case "touch":
-			Input.touches = new[] { new Touch { phase = Enum.Parse<TouchPhase>(w[1], true), position = new Vector2(float.Parse(w[2]), float.Parse(w[3])) } };
+			// Finger F (0 unless given) keeps its place among the held touches; a new finger comes last.
+			Touch touch = new Touch { phase = Enum.Parse<TouchPhase>(w[1], true), position = new Vector2(float.Parse(w[2]), float.Parse(w[3])), fingerId = w.Length > 4 ? int.Parse(w[4]) : 0 };
+			int held = Array.FindIndex(Input.touches, t => t.fingerId == touch.fingerId);
+			Input.touches = held < 0 ? Input.touches.Append(touch).ToArray() : Input.touches.Select((t, i) => i == held ? touch : t).ToArray();
 			break;
 		case "enter":
 			Collider trigger = Find(w[2]).GetComponent<Collider>();
@@ -89,7 +92,7 @@ public static class Host {
 			Call(s, "OnGUI");
 		}
 		Input.mouseButtonDown = Input.mouseButtonUp = false;
-		Input.touches = Input.touches.Where(t => t.phase < TouchPhase.Ended).Select(t => new Touch { position = t.position, phase = TouchPhase.Stationary }).ToArray();
+		Input.touches = Input.touches.Where(t => t.phase < TouchPhase.Ended).Select(t => new Touch { position = t.position, phase = TouchPhase.Stationary, fingerId = t.fingerId }).ToArray();
 	}
 
 	static MonoBehaviour[] Scripts() {

@@ -121,9 +121,9 @@ public class Rotation : MonoBehaviour {
 					if(t.phase == TouchPhase.Began && isInBounds(t.position))
 					{
 						OnDown(t.position);
-						// This keeps the touch index that began on the wheel, so lifting another
+						// This keeps the finger that began on the wheel, so lifting another
 						// finger does not release it.
-						steeringTouchPoint = i;
+						steeringTouchPoint = t.fingerId;
 					}
 					
 					if(t.phase == TouchPhase.Moved && isInBounds(t.position))
@@ -132,14 +132,14 @@ public class Rotation : MonoBehaviour {
 					}
 					else if(t.phase == TouchPhase.Ended)
 					{
-						if(i==steeringTouchPoint)
+						if(t.fingerId==steeringTouchPoint)
 						{
 							OnUp();
 						}
 					}
 					else if(t.phase == TouchPhase.Canceled)
 					{
-						if(i==steeringTouchPoint)
+						if(t.fingerId==steeringTouchPoint)
 						{
 							OnUp();
 						}

@@ -75,6 +75,11 @@ public class GameTests {
 		Assert.Equal(0, Steer("car0"));
 		Do("touch began 100 300", "touch moved 0 300");
 		Assert.Equal(-45f / 270, Steer("car0"), 4);
+		// Another finger that touched first lifts: only the wheel's own finger releases it.
+		Do("touch ended 0 300", "frames 4", "touch began 700 100 1", "touch began 100 300", "touch moved 0 300", "touch ended 700 100 1", "touch began 700 100 2", "touch ended 700 100 2", "frames 3");
+		Assert.Equal(-45f / 270, Steer("car0"), 4);
+		Do("touch began 700 100 1", "touch ended 0 300", "frames 3");
+		Assert.Equal(0, Steer("car0"));
 	}
 
 	[Fact]

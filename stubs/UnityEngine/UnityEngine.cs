@@ -94,7 +94,7 @@ namespace UnityEngine {
 	public static class Screen { public static int width, height; }
 
 	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
-	public struct Touch { public Vector2 position; public TouchPhase phase; }
+	public struct Touch { public Vector2 position; public TouchPhase phase; public int fingerId; }
 
 	// Set by the host from the lines it reads.
 	public static class Input {
