@@ -59,7 +59,8 @@ public static class Host {
 			// Finger F (0 unless given) keeps its place among the held touches; a new finger comes last.
 			Touch touch = new Touch { phase = Enum.Parse<TouchPhase>(w[1], true), position = new Vector2(float.Parse(w[2]), float.Parse(w[3])), fingerId = w.Length > 4 ? int.Parse(w[4]) : 0 };
 			int held = Array.FindIndex(Input.touches, t => t.fingerId == touch.fingerId);
-			Input.touches = held < 0 ? Input.touches.Append(touch).ToArray() : Input.touches.Select((t, i) => i == held ? touch : t).ToArray();
+			if (held < 0) Input.touches = Input.touches.Append(touch).ToArray();
+			else Input.touches[held] = touch;
 			break;
 		case "enter":
 			Collider trigger = Find(w[2]).GetComponent<Collider>();
