@@ -6,7 +6,7 @@ public class Rotation : MonoBehaviour {
 	bool flag;
 	bool isMouseUp;
 
-	Rect steeringRect,steeringRect2;
+	Rect steeringRect,steeringTouchRect;
 	public static  bool stopsteer;
 	
 	public Texture2D texture_steering;
@@ -22,10 +22,10 @@ public class Rotation : MonoBehaviour {
 	
 	bool isPaused;
 	
-	int Platform;
+	RuntimePlatform Platform;
 	RaycastHit hit;
 	RaycastHit hit2;
-	int steeringTouchPoint;	
+	int steeringFingerId;	
 	
 	
 	void Pause(bool val)
@@ -48,12 +48,12 @@ public class Rotation : MonoBehaviour {
 		carScript = (CarController)transform.GetComponent("CarController");
 		
 		steeringRect = new Rect (stx, sty, Utils.getX(texture_steering.width), Utils.getX(texture_steering.height));
-		steeringRect2 = new Rect (0, sty-30, Utils.getX(texture_steering.width + 60), Utils.getY(texture_steering.height + 60 + 80));
+		steeringTouchRect = new Rect (0, sty-30, Utils.getX(texture_steering.width + 60), Utils.getY(texture_steering.height + 60 + 80));
 		
 		
 		// The platform is cached once: editors read keys and mouse, every other platform reads
 		// touches.
-		Platform = (int)Application.platform;
+		Platform = Application.platform;
 		
 		
 	}
@@ -62,14 +62,13 @@ public class Rotation : MonoBehaviour {
 	{
 			if(!isPaused)
 		{
-			int touch_Count=Input.touchCount;
 
 
 
 			switch(Platform)
 			{
-			    case (int)RuntimePlatform.WindowsEditor: 
-				case (int)RuntimePlatform.OSXEditor:
+			    case RuntimePlatform.WindowsEditor: 
+				case RuntimePlatform.OSXEditor:
 				
 				if (Input.GetAxis("Horizontal") > 0  )
 				{
@@ -111,7 +110,7 @@ public class Rotation : MonoBehaviour {
 				default:
 				
 				// With no touches the wheel is released so it can spring back to centre.
-				if(touch_Count==0)
+				if(Input.touchCount==0)
 					OnUp();
 				
 				for(int i=0;i<Input.touchCount;i++)
@@ -123,7 +122,7 @@ public class Rotation : MonoBehaviour {
 						OnDown(t.position);
 						// This keeps the finger that began on the wheel, so lifting another
 						// finger does not release it.
-						steeringTouchPoint = t.fingerId;
+						steeringFingerId = t.fingerId;
 					}
 					
 					if(t.phase == TouchPhase.Moved && isInBounds(t.position))
@@ -132,14 +131,14 @@ public class Rotation : MonoBehaviour {
 					}
 					else if(t.phase == TouchPhase.Ended)
 					{
-						if(t.fingerId==steeringTouchPoint)
+						if(t.fingerId==steeringFingerId)
 						{
 							OnUp();
 						}
 					}
 					else if(t.phase == TouchPhase.Canceled)
 					{
-						if(t.fingerId==steeringTouchPoint)
+						if(t.fingerId==steeringFingerId)
 						{
 							OnUp();
 						}
@@ -156,7 +155,7 @@ public class Rotation : MonoBehaviour {
 			{
 				if(total>0)
 				{
-					total-=Utils.getX(21-7);
+					total-=Utils.getX(14);
 					if(total<0)
 					{
 						total=0;
@@ -168,7 +167,7 @@ public class Rotation : MonoBehaviour {
 				}
 				else if(total<0)
 				{
-					total+=Utils.getX(21-7);
+					total+=Utils.getX(14);
 					if(total>0)
 					{
 						total=0;
@@ -192,7 +191,7 @@ public class Rotation : MonoBehaviour {
 		// Touch y counts from the bottom and GUI y from the top, so y is flipped before the hit
 		// test.
 		Vector2 p = new Vector2 (position.x, Screen.height-position.y);
-		return steeringRect2.Contains(p);
+		return steeringTouchRect.Contains(p);
 	}
 	
 	void OnDown(Vector2 touch)
@@ -234,12 +233,12 @@ public class Rotation : MonoBehaviour {
 			// This avoids the ±180° jump at the atan2 seam.
 			if(a1<0 && a2 < 0)
 			{
-				total += Mathf.Abs((float)a2)- Mathf.Abs((float)a1);
+				total += Mathf.Abs(a2)- Mathf.Abs(a1);
 				carScript.steer = total/carScript.divider;
 			}
 			if(a1>0 && a2 > 0)
 			{
-				total += Mathf.Abs((float)a1)- Mathf.Abs((float)a2);
+				total += Mathf.Abs(a1)- Mathf.Abs(a2);
 				carScript.steer = total/carScript.divider;
 			}
 			if(total>=prevtotal)
