@@ -50,9 +50,9 @@ public class GamePlayScript : MonoBehaviour {
 		if (isGameStart && !isGameOverNow) 
 		{
 			Dia_Paused ();
-				// Rotation draws the steering wheel only while stopsteer is true, so pausing hides
+				// Rotation draws the steering wheel only while showSteering is true, so pausing hides
 				// it and resuming shows it again.
-				Rotation.stopsteer = false;		
+				Rotation.showSteering = false;		
 			isGamePause = true;
 		}
 	
@@ -61,7 +61,7 @@ public class GamePlayScript : MonoBehaviour {
 	public void Button_Resume (){
 
 		Dia_Paused ();
-		Rotation.stopsteer = true;
+		Rotation.showSteering = true;
 
 		isGamePause = false;
 	}
@@ -80,7 +80,7 @@ public class GamePlayScript : MonoBehaviour {
 		// only once.
 		if (!isSuccess) {		
 
-			Rotation.stopsteer = false;
+			Rotation.showSteering = false;
 
 			GOAD(dia_Success);
 			DeactiveVehicles ();
@@ -125,7 +125,7 @@ public class GamePlayScript : MonoBehaviour {
 	public void Dia_Failed(){
 		if (!isFailed) {
 
-			Rotation.stopsteer = false;
+			Rotation.showSteering = false;
 			GOAD(dia_Failed);
 			DeactiveVehicles ();
 

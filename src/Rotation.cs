@@ -7,7 +7,7 @@ public class Rotation : MonoBehaviour {
 	bool isMouseUp;
 
 	Rect steeringRect,steeringTouchRect;
-	public static  bool stopsteer;
+	public static  bool showSteering;
 	
 	public Texture2D texture_steering;
 	
@@ -35,7 +35,7 @@ public class Rotation : MonoBehaviour {
 
 	void Start () 
 	{
-		stopsteer = true;
+		showSteering = true;
 
 
 		texture_steering = (Texture2D)Resources.Load("steering", typeof(Texture2D));
@@ -292,11 +292,11 @@ public class Rotation : MonoBehaviour {
 			GUI.depth=2;
 			
 			GUI.color = new Color32 (255, 255, 255, 255);
-			// The wheel is drawn rotated by total degrees about its centre; stopsteer hides it
-			// during pause and end screens.
+			// The wheel is drawn rotated by total degrees about its centre; clearing showSteering hides
+			// it during pause and end screens.
 			GUIUtility.RotateAroundPivot(total,new Vector2 (stx + steeringRect.width / 2,sty+ steeringRect.height/2));
 			
-			if(stopsteer)
+			if(showSteering)
 				GUI.DrawTexture(steeringRect, texture_steering);
 		}
 		
