@@ -82,7 +82,7 @@ public class GamePlayScript : MonoBehaviour {
 
 			Rotation.showSteering = false;
 
-			GOAD(dia_Success);
+			ToggleActive(dia_Success);
 			DeactiveVehicles ();
 		
 
@@ -107,7 +107,7 @@ public class GamePlayScript : MonoBehaviour {
 	}
 
 	public void Dia_Paused (){
-		GOAD(dia_Paused);
+		ToggleActive(dia_Paused);
 	}
 
 	void DeactiveVehicles(){
@@ -126,7 +126,7 @@ public class GamePlayScript : MonoBehaviour {
 		if (!isFailed) {
 
 			Rotation.showSteering = false;
-			GOAD(dia_Failed);
+			ToggleActive(dia_Failed);
 			DeactiveVehicles ();
 
 			isFailed = true;
@@ -136,11 +136,11 @@ public class GamePlayScript : MonoBehaviour {
 	/// <summary>
 	/// Flips the object's active state, so Dia_Paused both opens and closes the pause dialog.
 	/// </summary>
-	void GOAD(GameObject goo){
-		if(goo.activeSelf){
-			goo.SetActive(false);
+	void ToggleActive(GameObject go){
+		if(go.activeSelf){
+			go.SetActive(false);
 		}else{
-			goo.SetActive(true);
+			go.SetActive(true);
 		}
 	}
 
