@@ -159,7 +159,7 @@ public static class Host {
 			if (scene == 4) {
 				play.truck = Vehicle("truck", true, vehicles, new Transform[0]);
 				play.truck.GetComponent<ParkingManager>().isTruckParking = true;
-				play.truck.GetComponent<ParkingManager>().tartkParking = Bay("truckBay", true);
+				play.truck.GetComponent<ParkingManager>().truckParking = Bay("truckBay", true);
 				vehicles.vehicles = new[] { play.truck };
 			} else {
 				Transform[] bays = { Bay("bay0", true), Bay("bay1", false) };

@@ -2,14 +2,14 @@ using UnityEngine;
 
 /// <summary>
 /// Lives on the vehicle. Non-truck levels use two bays in order, parking[0] then parking[1]; truck
-/// levels use only tartkParking.
+/// levels use only truckParking.
 /// </summary>
 public class ParkingManager : MonoBehaviour {
 	public VehicleManager vManager ;
 
 	public Transform[] parking;
 
-	public Transform tartkParking;
+	public Transform truckParking;
 	public bool isTruckParking = false; //if true then only truck can park 
 
 
@@ -58,7 +58,7 @@ public class ParkingManager : MonoBehaviour {
 
 		}
 		if ( isTruckParking){
-			if  (col.collider.transform== tartkParking.transform) {
+			if  (col.collider.transform== truckParking.transform) {
 				Debug.Log("Parked truck");	
 				
 				GetComponent<CarController>().enabled = false; // Disable CarController
